@@ -1,0 +1,48 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class BlockObjectsUnlessTool : MonoBehaviour
+{
+    public GameObject player;
+    public GameObject one, two, three, four;
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.gameObject.tag == "CollusionObject")
+        {
+
+            print("Collusion object!!!");
+        }
+        if (other.gameObject.tag == "TickingBomb")
+        {
+            other.gameObject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition;
+        }
+        if (other.gameObject.tag == "Tool")
+        {
+
+            StartCoroutine(waitdestroy());
+        }
+        if (other.gameObject.tag == "Explosion")
+        {
+
+            StartCoroutine(waitdestroy());
+        }
+
+    }
+
+    IEnumerator waitdestroy()
+    {
+        yield return new WaitForSeconds(.010f);
+
+        if (one && two && three && four)
+        {
+            one.GetComponent<DangerZone>().StartDestruction();
+            two.GetComponent<DangerZone>().StartDestruction();
+            three.GetComponent<DangerZone>().StartDestruction();
+            four.GetComponent<DangerZone>().StartDestruction();
+            yield return new WaitForSeconds(.20f);
+            Destroy(gameObject, .5f);
+        }
+    }
+}
