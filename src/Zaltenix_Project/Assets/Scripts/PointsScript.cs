@@ -539,6 +539,7 @@ public class PointsScript : MonoBehaviour
             AnimaattoriOfCamera = Camera.main.GetComponentInChildren<Animator>();
 
         }
+        if (PlayerPrefs.GetInt("StrategiaApu") == 1) { StartCoroutine(HelpMe()); }
     }
 
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Kiilaskripti : MonoBehaviour
+{
+    public bool paikoillaan;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TutorialBubble : MonoBehaviour
+{
+    public void SetBubbleOn()
+    {
+        GetComponent<SpriteRenderer>().enabled = true;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DontDestroy : MonoBehaviour
+{
+    public string nimi;
+
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class OpenSomethingScript : MonoBehaviour
+{
+    public GameObject vipu;
+}
