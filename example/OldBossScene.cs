@@ -78,7 +78,7 @@ public static class OldBossScene
         return storage;
     }
 
-    static void Build()
+    public static void Build()
     {
         GameObject camera = Make("Main Camera", null, "MainCamera", typeof(Camera), typeof(CameraScript));
         camera.transform.position = new Vector3(0, 0, -10);
