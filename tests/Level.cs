@@ -6,13 +6,19 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts from a fresh engine, logged out, with the example's final level registered.
-public abstract class EngineTest
+public abstract class EngineTest : IDisposable
 {
     protected EngineTest()
     {
         Host.Reset();
         FB.LogOut();
         OldBossScene.Register();
+    }
+
+    /// <summary>No script threw while the test ran.</summary>
+    public void Dispose()
+    {
+        Assert.Empty(Host.errors);
     }
 
     protected static RollBackPositions Hand => GameObject.FindGameObjectWithTag("Player").GetComponent<RollBackPositions>();
