@@ -9,7 +9,7 @@ public class HelpTests : EngineTest
 {
     static GameObject Thing(string name, float x) 
     {
-        GameObject thing = OldBossScene.Make(name, null, "CollusionObject", typeof(Rigidbody2D), typeof(CircleCollider2D));
+        GameObject thing = Tagged(name, "CollusionObject", typeof(Rigidbody2D), typeof(CircleCollider2D));
         thing.transform.position = new Vector3(x, 1, 0);
         return thing;
     }

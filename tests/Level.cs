@@ -23,7 +23,18 @@ public abstract class EngineTest : IDisposable
 
     protected static RollBackPositions Hand => GameObject.FindGameObjectWithTag("Player").GetComponent<RollBackPositions>();
 
-    protected static GameObject Make(string name, params Type[] components) => OldBossScene.Make(name, null, "Untagged", components);
+    protected static GameObject Make(string name, params Type[] components) => Tagged(name, "Untagged", components);
+
+    /// <summary>A scene object with a collider (a box unless another is given), so that the physics messages reach it.</summary>
+    protected static GameObject Tagged(string name, string tag, params Type[] components)
+    {
+        GameObject made = OldBossScene.Make(name, null, tag, components);
+        if (made.GetComponent<Collider2D>() == null)
+        {
+            made.AddComponent<BoxCollider2D>();
+        }
+        return made;
+    }
 
     protected static GameObject Storage() => OldBossScene.MakeScoreStorage("Pelaaja");
 

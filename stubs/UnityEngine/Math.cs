@@ -80,7 +80,12 @@ namespace UnityEngine
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             Num.Vector3 f = Num.Vector3.Normalize(forward.Sys);
-            Num.Vector3 r = Num.Vector3.Normalize(Num.Vector3.Cross(upwards.Sys, f));
+            Num.Vector3 side = Num.Vector3.Cross(upwards.Sys, f);
+            if (side.Length() < 1e-6f)
+            {
+                side = Num.Vector3.Cross(Math.Abs(f.Y) < 0.99f ? Num.Vector3.UnitY : Num.Vector3.UnitX, f);
+            }
+            Num.Vector3 r = Num.Vector3.Normalize(side);
             Num.Vector3 u = Num.Vector3.Cross(f, r);
             var m = new Num.Matrix4x4(r.X, r.Y, r.Z, 0, u.X, u.Y, u.Z, 0, f.X, f.Y, f.Z, 0, 0, 0, 0, 1);
             return From(Num.Quaternion.CreateFromRotationMatrix(m));
