@@ -45,12 +45,9 @@ namespace UnityEngine
             Quaternion worldRot = source.transform.rotation;
             GameObject copy = CloneTree(source, map, made);
             copy.name = source.name + "(Clone)";
-            foreach (GameObject g in made)
+            foreach (var pair in map)
             {
-                for (int i = 0; i < g.components.Count; i++)
-                {
-                    CopyFields(((GameObject)map.First(p => p.Value == g).Key).components[i], g.components[i], map);
-                }
+                if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
             }
             if (parent != null)
             {
