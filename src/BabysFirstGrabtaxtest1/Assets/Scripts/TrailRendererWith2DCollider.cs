@@ -36,7 +36,12 @@ public class TrailRendererWith2DCollider : MonoBehaviour
         Vector2[] outline = new Vector2[centers.Length * 2];
         for (int i = 0; i < centers.Length; i++)
         {
-            Vector3 along = centers[i < centers.Length - 1 ? i : i - 1 < 0 ? 0 : i - 1] - centers[i < centers.Length - 1 ? i + 1 : i];
+            Vector3 along = Vector3.zero;
+            if (centers.Length > 1)
+            {
+                int newer = i < centers.Length - 1 ? i : i - 1;
+                along = centers[newer] - centers[newer + 1];
+            }
             Vector3 side = along.magnitude > 0 ? new Vector3(-along.y, along.x, 0) / along.magnitude * (widthStart / 2) : Vector3.zero;
             outline[i] = centers[i] + side;
             outline[outline.Length - 1 - i] = centers[i] - side;
