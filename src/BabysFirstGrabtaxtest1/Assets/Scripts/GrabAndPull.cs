@@ -31,9 +31,10 @@ public class GrabAndPull : MonoBehaviour
             {
                 PointsScript.instance.LaskeUudet();
             }
-            if (dropped && dropped.tag == "Pullo" && FindObjectOfType<ENDSCRIPTI>())
+            ENDSCRIPTI ending = FindObjectOfType<ENDSCRIPTI>();
+            if (dropped && dropped.tag == "Pullo" && ending)
             {
-                FindObjectOfType<ENDSCRIPTI>().endthis();
+                ending.endthis();
             }
         }
     }
