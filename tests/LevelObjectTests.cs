@@ -70,8 +70,8 @@ public class LevelObjectTests : EngineTest
         grill.NYRILLATAAN();
         Host.RunFor(4f);
         Assert.Equal(2, PointsScript.instance.tellPoints());
-        Assert.Equal(new Color32(214, 176, 0, 255).ToString(), ((Color32)foods[0].GetComponent<SpriteRenderer>().color).ToString());
-        Assert.Equal(new Color32(206, 206, 206, 255).ToString(), ((Color32)foods[1].GetComponent<SpriteRenderer>().color).ToString());
+        Assert.Equal((Color)new Color32(214, 176, 0, 255), foods[0].GetComponent<SpriteRenderer>().color);
+        Assert.Equal((Color)new Color32(206, 206, 206, 255), foods[1].GetComponent<SpriteRenderer>().color);
         Assert.Equal(1f, foods[2].GetComponent<SpriteRenderer>().color.a);
     }
 

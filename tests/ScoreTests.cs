@@ -8,7 +8,7 @@ using Xunit;
 // Jobs 8, 15 and 16: the level scoreboard, online player scores and the ranking page.
 public class ScoreTests : EngineTest
 {
-    static string Gold => ((Color32)new Color32(241, 216, 53, 255)).ToString();
+    static Color Gold => new Color32(241, 216, 53, 255);
 
     static GameObject Row(string name) => GameObject.Find(name);
 
@@ -41,12 +41,12 @@ public class ScoreTests : EngineTest
         ScoreBoardScript board = GameObject.Find("ScoreBoard").GetComponent<ScoreBoardScript>();
         Assert.Equal(new[] { "Väinö 48.25", "Minä 55", "Aino 61.5" }, board.positiotaulukko.Select(Text));
         Assert.Equal(new[] { "1", "2", "3" }, board.positiotaulukko.Select(r => r.GetComponent<FriendTaulu>().positio.text));
-        Assert.Equal(Gold, ((Color32)board.positiotaulukko[0].GetComponent<FriendTaulu>().positio.color).ToString());
+        Assert.Equal(Gold, board.positiotaulukko[0].GetComponent<FriendTaulu>().positio.color);
 
         Hand.venypituusfloat = 4000;
         FB.API("/me?fields=id", HttpMethod.GET, Hand.handcollide.GetFacebookData);
         Assert.Equal("Minä 40", Text(board.positiotaulukko[0]));
-        Assert.Equal(Gold, ((Color32)board.positiotaulukko[0].GetComponent<FriendTaulu>().positio.color).ToString());
+        Assert.Equal(Gold, board.positiotaulukko[0].GetComponent<FriendTaulu>().positio.color);
         Assert.Equal("2", board.positiotaulukko[1].GetComponent<FriendTaulu>().positio.text);
     }
 
