@@ -6,10 +6,14 @@ using Xunit;
 // Jobs 13, 14 and 18.
 public class BuildTests : EngineTest
 {
-    static void MusicScene(string name, int index, string tune)
+    static void MusicScene(string name, int index, string tune, string ambient = null)
     {
         Host.RegisterScene(name, index, () =>
         {
+            if (ambient != null)
+            {
+                OldBossScene.Make(ambient, null, "Ambient");
+            }
             GameObject music = Make("MusicScript", typeof(SoundScript));
             music.GetComponent<SoundScript>().gamemusic = OldBossScene.Sound("GameMusic", music.transform, tune);
         });
@@ -20,7 +24,7 @@ public class BuildTests : EngineTest
     {
         MusicScene("Baby1", 14, "Kids");
         MusicScene("Baby2", 15, "Kids");
-        MusicScene("School1", 33, "Teens");
+        MusicScene("School1", 33, "Teens", "Birds");
         Host.Load("Baby1");
         SoundScript first = SoundScript.instance;
         first.MusicOn();
@@ -40,6 +44,7 @@ public class BuildTests : EngineTest
         Assert.True(first == null);
         Assert.Equal("Teens", SoundScript.instance.gamemusic.clip.name);
         Assert.True(SoundScript.instance.gamemusic.isPlaying);
+        Assert.Same(SoundScript.instance.transform, GameObject.Find("Birds").transform.parent);
     }
 
     [Fact]

@@ -79,6 +79,9 @@ public class ScoreTests : EngineTest
         scores.GetFriendScoret("1001:1002");
         Host.Frame();
         Assert.Equal(new[] { "Aino", "Väinö" }, store.FriendList.Select(f => f[1]));
+        ScoreStore empty = Make("EmptyStore", typeof(ScoreStore)).GetComponent<ScoreStore>();
+        empty.AddSingleFriend(new string[0]);
+        Assert.Empty(empty.FriendList);
 
         scores.StartNameChange("Uusi", 1001);
         Host.Frame();
@@ -88,6 +91,12 @@ public class ScoreTests : EngineTest
         Assert.Equal("Options", SceneManager.GetActiveScene().name);
         Assert.NotNull(new WWW("http://scores.example/changename.php?name=X&id=1001&hash=" + MD5Test.Md5Sum("X1001")).error);
         Assert.Equal("Uusi", OldBossScene.server.Row("1001")[1]);
+
+        Host.Serve("scores.example", (path, form) => null);
+        Storage().GetComponent<GetPlayerScores>().StartNameChange("Kolmas", 1001);
+        Host.Frame();
+        Host.Frame();
+        Assert.Equal("Uusi", PlayerPrefs.GetString("nimimerkki"));
     }
 
     internal static void RegisterRanking()

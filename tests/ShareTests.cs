@@ -57,6 +57,15 @@ public class ShareTests : EngineTest
     }
 
     [Fact]
+    public void StretchShareLoggedOutAsksForTheLoginAndPostsNothing()
+    {
+        PlayLevel();
+        GameObject.FindGameObjectWithTag("PicStorage").GetComponent<ShareFBScript>().ShareStretch();
+        Host.Frame();
+        Assert.Empty(FB.photos);
+    }
+
+    [Fact]
     public void AnErrorAnswerShowsTheErrorText()
     {
         ShareFBScript share = LevelWithScreenshotTaken();

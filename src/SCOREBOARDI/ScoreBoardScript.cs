@@ -152,7 +152,7 @@ public class ScoreBoardScript : MonoBehaviour
                         deviceid = deviceid.Substring(0, 18);
                     }
                     long deviceidenklo = long.Parse(deviceid);
-                    ScoreStorageSystem.GetComponent<ScoreStore>().MakeOnFly(ScoreStorageSystem.GetComponent<DontDestroy>().name, deviceidenklo);
+                    ScoreStorageSystem.GetComponent<ScoreStore>().MakeOnFly(ScoreStorageSystem.GetComponent<DontDestroy>().nimi, deviceidenklo);
                     FB.LogOut();
                 }
             }
@@ -435,11 +435,15 @@ public class ScoreBoardScript : MonoBehaviour
         SceneManager.LoadScene("Ranking");
     }
 
+    private int friendRetries;
     void APICallBackS(IGraphResult result)
     {
         if (result.Error != null)
         {
-            FB.API("/me/friends?fields=id", HttpMethod.GET, APICallBackS);
+            if (friendRetries++ < 3)
+            {
+                FB.API("/me/friends?fields=id", HttpMethod.GET, APICallBackS);
+            }
             return;
         }
 

@@ -30,13 +30,14 @@ public class Projectile : MonoBehaviour {
 		}
 
 		float startTime = Time.time;
+		float startFade = fade;
 
 		spriteColor.a = fade;
 		sprite.color = spriteColor;
 
 		while (fade > 0) {
 
-			fade = Mathf.Lerp(1.0f, 0, (Time.time-startTime)/fadeOutTime);
+			fade = Mathf.Lerp(startFade, 0, (Time.time-startTime)/fadeOutTime);
 
 			spriteColor.a = fade;
 			sprite.color = spriteColor;

@@ -56,7 +56,7 @@ public class ShareFBScript : MonoBehaviour {
 	public void ShareStretch() {
 		text = PointsScript.instance.giveTexture();
 
-		if(AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions")){
+		if(AccessToken.CurrentAccessToken != null && AccessToken.CurrentAccessToken.Permissions.Contains("publish_actions")){
 			Debug.Log ("have publish actions");
 			StartCoroutine(Sharetappa());
 		}else{

@@ -23,7 +23,7 @@ public class SoundScript : MonoBehaviour {
 				GameObject[] possibleambient = GameObject.FindGameObjectsWithTag("Ambient");
 				if(possibleambient.Length == 1){
 					ambienttaltio = possibleambient[0];
-					ambienttaltio.transform.SetParent(instance.transform);
+					ambienttaltio.transform.SetParent(transform);
 				}
 				instance = this;
 				DontDestroyOnLoad(gameObject);

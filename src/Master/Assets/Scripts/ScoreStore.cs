@@ -39,7 +39,7 @@ public class ScoreStore : MonoBehaviour
         }
         else
         {
-            FriendStrings[0] = "llll";
+            FriendStrings = new string[] { "llll" };
         }
         FriendList = new List<List<string>>();
         for (int i = 0; i < arr.Length; i++)

@@ -109,8 +109,11 @@ public class GetPlayerScores : MonoBehaviour {
         // this is a GET request, a POST would use a WWWForm
         WWW hs_post = new WWW(post_url);
         yield return hs_post;
-        PlayerPrefs.SetString("nimimerkki", nametus);
-        PlayerPrefs.Save();
+        if (string.IsNullOrEmpty(hs_post.error))
+        {
+            PlayerPrefs.SetString("nimimerkki", nametus);
+            PlayerPrefs.Save();
+        }
         Destroy(GameObject.FindGameObjectWithTag("PicStorage"));
         SceneManager.LoadScene("Options");
     }
