@@ -86,7 +86,7 @@ public class ScoreBoardScript : MonoBehaviour
         if (float.Parse(ScoreStorageSystem.GetComponent<ScoreStore>().MyInfo[SceneManager.GetActiveScene().buildIndex - 11]) > 0)
         {
             storestore = PauseProfileImage.sprite;
-            PauseProfileName.text = ScoreStorageSystem.GetComponent<DontDestroy>().nimi + "\n" + ScoreStorageSystem.GetComponent<ScoreStore>().MyInfo[SceneManager.GetActiveScene().buildIndex - 11].ToString() + metrit;
+            PauseProfileName.text = ScoreStorageSystem.GetComponent<DontDestroy>().nimi + "\n" + ScoreStorageSystem.GetComponent<ScoreStore>().MyInfo[SceneManager.GetActiveScene().buildIndex - 11] + metrit;
             PauseProfileImage.sprite = ScoreStorageSystem.GetComponent<Image>().sprite;
 
             PauseProfileName.lineSpacing = 1f;
@@ -110,7 +110,7 @@ public class ScoreBoardScript : MonoBehaviour
 
         if (float.Parse(ScoreStorageSystem.GetComponent<ScoreStore>().MyInfo[SceneManager.GetActiveScene().buildIndex - 11]) > 0)
         {
-            FriendShowSpace.GetComponent<FriendTaulu>().makeMe(ProfilePicture.sprite, FBIndicator.GetComponent<Text>().text, ScoreStore1.MyInfo[SceneManager.GetActiveScene().buildIndex - 11].ToString());
+            FriendShowSpace.GetComponent<FriendTaulu>().makeMe(ProfilePicture.sprite, FBIndicator.GetComponent<Text>().text, ScoreStore1.MyInfo[SceneManager.GetActiveScene().buildIndex - 11]);
         }
         else
         {
@@ -165,7 +165,7 @@ public class ScoreBoardScript : MonoBehaviour
         if (float.Parse(ScoreStorageSystem.GetComponent<ScoreStore>().MyInfo[SceneManager.GetActiveScene().buildIndex - 11]) > 0)
         {
             storestore = PauseProfileImage.sprite;
-            PauseProfileName.text = ScoreStorageSystem.GetComponent<DontDestroy>().nimi + "\n" + ScoreStorageSystem.GetComponent<ScoreStore>().MyInfo[(SceneManager.GetActiveScene().buildIndex - 11)].ToString() + metrit;
+            PauseProfileName.text = ScoreStorageSystem.GetComponent<DontDestroy>().nimi + "\n" + ScoreStorageSystem.GetComponent<ScoreStore>().MyInfo[SceneManager.GetActiveScene().buildIndex - 11] + metrit;
             PauseProfileImage.sprite = ScoreStorageSystem.GetComponent<Image>().sprite;
 
             PauseProfileName.lineSpacing = 1f;
@@ -276,7 +276,7 @@ public class ScoreBoardScript : MonoBehaviour
     {
         if (float.Parse(ScoreStore1.MyInfo[SceneManager.GetActiveScene().buildIndex - 11]) > 0)
         {
-            positiotaulukko[0].GetComponent<FriendTaulu>().makeMe(ProfilePicture.sprite, FBIndicator.GetComponent<Text>().text, ScoreStore1.MyInfo[SceneManager.GetActiveScene().buildIndex - 11].ToString());
+            positiotaulukko[0].GetComponent<FriendTaulu>().makeMe(ProfilePicture.sprite, FBIndicator.GetComponent<Text>().text, ScoreStore1.MyInfo[SceneManager.GetActiveScene().buildIndex - 11]);
             myScoreKohta = positiotaulukko[0];
         }
         else

@@ -33,7 +33,7 @@ public class Stopme: MonoBehaviour {
 			bpallo = gameObject;
 			yield return new WaitForSeconds (2f);
 			bpallo = null;
-			bpallo = (GameObject)Instantiate (oz, new Vector3 (0, 0, -2), Quaternion.identity);
+			bpallo = Instantiate (oz, new Vector3 (0, 0, -2), Quaternion.identity);
 			bpallo.transform.localScale = new Vector3 (1f, 1f, 1f);
 			bpallo = null;
 

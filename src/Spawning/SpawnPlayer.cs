@@ -36,7 +36,7 @@ public class SpawnPlayer : MonoBehaviour {
 			} else {
 				spawnedPlayer.GetComponent<RollBackPositions> ().trailrender.colliderEnabled = true;
 			}
-			ters = (GameObject)Instantiate (spawnedPlayer, transform.position, transform.rotation);
+			ters = Instantiate (spawnedPlayer, transform.position, transform.rotation);
 		}
 
 		if(PointsScript.instance.GloveHelpOn){
@@ -72,7 +72,7 @@ public class SpawnPlayer : MonoBehaviour {
 				pino.GetComponent<RollBackPositions> ().trailrender.widthStart = sleevesize;
 			}
 			pino.GetComponent<RollBackPositions> ().sounds.age1baby2kid3adult4oldie = age1babyJNE;
-			ters = (GameObject)Instantiate (pino, transform.position, transform.rotation);
+			ters = Instantiate (pino, transform.position, transform.rotation);
 			PointsScript.instance.GetComponent<BoxingGlove>().SetGloveOn(ters.GetComponent<HandCollide>());
 		}
 

@@ -71,15 +71,15 @@ public class ScoreStore : MonoBehaviour
     {
         for (int i = 0; i < friendIDt.Count; i++)
         {
-            if (gameObject.transform.Find(friendIDt[i].ToString()) == null)
+            if (gameObject.transform.Find(friendIDt[i]) == null)
             {
-                string stringToDownload = "https://graph.facebook.com/" + friendIDt[i].ToString() + "/picture?type=square&height=128&width=128";
+                string stringToDownload = "https://graph.facebook.com/" + friendIDt[i] + "/picture?type=square&height=128&width=128";
 
                 WWW url = null;
                 url = new WWW(stringToDownload);
                 yield return url;
                 Sprite sprite = Sprite.Create(url.texture, new Rect(0, 0, url.texture.width, url.texture.height), new Vector2(0, 0));
-                GameObject spritestore = new GameObject(friendIDt[i].ToString());
+                GameObject spritestore = new GameObject(friendIDt[i]);
                 spritestore.transform.SetParent(gameObject.transform);
                 spritestore.AddComponent<Image>();
                 spritestore.GetComponent<Image>().sprite = sprite;
