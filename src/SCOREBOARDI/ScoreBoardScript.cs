@@ -130,8 +130,7 @@ public class ScoreBoardScript : MonoBehaviour
             ScoreStorageSystem.AddComponent<Image>();
 
             string stringToDownload = "https://graph.facebook.com/" + AccessToken.CurrentAccessToken.UserId + "/picture?type=square&height=210&width=210";
-            WWW url = null;
-            url = new WWW(stringToDownload);
+            WWW url = new WWW(stringToDownload);
 
             yield return url;
             Sprite finalm = Sprite.Create(url.texture, new Rect(0, 0, url.texture.width, url.texture.height), new Vector2(0, 0));
@@ -335,8 +334,7 @@ public class ScoreBoardScript : MonoBehaviour
     IEnumerator PickTopThree()
     {
         WWWForm form = new WWWForm();
-        string sendaa = "L" + (SceneManager.GetActiveScene().buildIndex - 13);
-        form.AddField("levelnumber", sendaa);
+        form.AddField("levelnumber", "L" + (SceneManager.GetActiveScene().buildIndex - 13));
         form.AddField("numberof", 3);
 
         WWW download = new WWW(topURL, form);
@@ -390,8 +388,7 @@ public class ScoreBoardScript : MonoBehaviour
                 thirdTop.GetComponent<FriendTaulu>().makeTop();
             }
 
-            GameObject apuohjelma = null;
-            apuohjelma = GameObject.Find("ShareSpamL");
+            GameObject apuohjelma = GameObject.Find("ShareSpamL");
             if (thirdTop.activeSelf && sharebutton.activeSelf && apuohjelma != null && GameObject.FindGameObjectWithTag("Player").GetComponent<RollBackPositions>().venypituusfloat / 100.0f <= float.Parse(thirdTop.GetComponent<FriendTaulu>().scorete.text))
             {
                 apuohjelma.GetComponent<Image>().sprite = Resources.Load("Sprites/tausta1", typeof(Sprite)) as Sprite;
@@ -451,8 +448,7 @@ public class ScoreBoardScript : MonoBehaviour
         for (int i = 0; i < list.Count; i++)
         {
             Dictionary<string, object> dict = list[i] as Dictionary<string, object>;
-            string ii = dict["id"].ToString();
-            IDT.Add(ii);
+            IDT.Add(dict["id"].ToString());
         }
         if (ScoreStorageSystem)
         {

@@ -16,10 +16,7 @@ public class ReviewScript : MonoBehaviour {
 		gameObject.GetComponent<Animator> ().SetTrigger ("godo");
 
 		if (SceneManager.GetActiveScene ().name != "Ranking" && gameObject.name == "Poppaa2") {
-			GameObject screenshotti = GameObject.Find ("Screenshotti");
-			DoScreenshotnings ScreenshottiSript = screenshotti.GetComponent<DoScreenshotnings>();
-
-			ScreenshottiSript.GoDown ();
+			GameObject.Find ("Screenshotti").GetComponent<DoScreenshotnings>().GoDown ();
 		}
 	}
 		

@@ -4,8 +4,7 @@ public class SparkLauncher : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject go = GameObject.Find ("TrapMachine");
-		ProjectileSpawner proj = go.GetComponent<ProjectileSpawner> ();
+		ProjectileSpawner proj = GameObject.Find ("TrapMachine").GetComponent<ProjectileSpawner> ();
 		if (proj.projectileNumber == 3) {
 			GetComponent<Rigidbody2D> ().AddForce (transform.up * 1500);
 			GetComponent<Rigidbody2D> ().AddForce (transform.right *  -1800);

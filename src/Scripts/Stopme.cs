@@ -32,7 +32,6 @@ public class Stopme: MonoBehaviour {
 			GameObject.FindGameObjectWithTag ("Player").GetComponent<RollBackPositions> ().sounds.PlayFanfareSound(); 
 			bpallo = gameObject;
 			yield return new WaitForSeconds (2f);
-			bpallo = null;
 			bpallo = Instantiate (oz, new Vector3 (0, 0, -2), Quaternion.identity);
 			bpallo.transform.localScale = new Vector3 (1f, 1f, 1f);
 			bpallo = null;

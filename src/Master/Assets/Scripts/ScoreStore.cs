@@ -75,8 +75,7 @@ public class ScoreStore : MonoBehaviour
             {
                 string stringToDownload = "https://graph.facebook.com/" + friendIDt[i] + "/picture?type=square&height=128&width=128";
 
-                WWW url = null;
-                url = new WWW(stringToDownload);
+                WWW url = new WWW(stringToDownload);
                 yield return url;
                 Sprite sprite = Sprite.Create(url.texture, new Rect(0, 0, url.texture.width, url.texture.height), new Vector2(0, 0));
                 GameObject spritestore = new GameObject(friendIDt[i]);

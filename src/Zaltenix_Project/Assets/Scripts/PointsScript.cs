@@ -52,8 +52,7 @@ public class PointsScript : MonoBehaviour
     {
         hitpoints = 3;
         instance = this;
-        var hideit = GameObject.Find("ClearText");
-        hideit.AddComponent<Shadow>();
+        GameObject.Find("ClearText").AddComponent<Shadow>();
         gameObject.AddComponent<HideCorner>();
         points = 0;
     }
@@ -565,8 +564,6 @@ public class PointsScript : MonoBehaviour
             collectibleindicator.gameObject.SetActive(true);
             collectibleindicator.color = new Vector4(1, 1, 1, 0);
             collectibleamount.color = new Vector4(0, 0, 0, 0);
-
-            collectibleindicator.sprite = collectibleindicator.sprite;
         }
         else
         {
@@ -588,7 +585,7 @@ public class PointsScript : MonoBehaviour
         }
 
         collectibleindicator.color = new Vector4(1, 1, 1, 0.8f);
-        collectibleamount.color = new Vector4(0, 0, 0, 0.8f); ;
+        collectibleamount.color = new Vector4(0, 0, 0, 0.8f);
 
     }
 
@@ -1090,11 +1087,7 @@ public class PointsScript : MonoBehaviour
                     PlayerPrefs.Save();
                     instance.GetComponent<BoxingGlove>().ImprintSceneName();
 
-                    int Wall = PlayerPrefs.GetInt("GloveAmount");
-
-                    Wall = Wall - 1;
-
-                    PlayerPrefs.SetInt("GloveAmount", Wall);
+                    PlayerPrefs.SetInt("GloveAmount", PlayerPrefs.GetInt("GloveAmount") - 1);
 
 
                     PlayerPrefs.SetInt("HANSKAT", 1);

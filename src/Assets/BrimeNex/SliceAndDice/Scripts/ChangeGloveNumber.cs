@@ -15,12 +15,10 @@ public class ChangeGloveNumber : MonoBehaviour {
 
     public void Buy(int amount)
     {
-        int val = PlayerPrefs.GetInt("GloveAmount") + amount;
-        PlayerPrefs.SetInt("GloveAmount", val);
+        PlayerPrefs.SetInt("GloveAmount", PlayerPrefs.GetInt("GloveAmount") + amount);
         if (GameObject.Find("APUA(Clone)"))
         {
-            GameObject APUA = GameObject.Find("APUA(Clone)");
-            APUA.transform.Find("Image").gameObject.GetComponent<ChangeGloveNumber>().CHANGENOW();
+            GameObject.Find("APUA(Clone)").transform.Find("Image").gameObject.GetComponent<ChangeGloveNumber>().CHANGENOW();
         }
         else
         {

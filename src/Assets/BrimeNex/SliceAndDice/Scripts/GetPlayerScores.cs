@@ -77,7 +77,7 @@ public class GetPlayerScores : MonoBehaviour {
                 GameObject.FindGameObjectWithTag("PicStorage").GetComponent<DontDestroy>().nimi = PlayerPrefs.GetString("nimimerkki");
 
                 // this is a GET request, a POST would use a WWWForm
-                WWW hs_post = new WWW(post_url);
+                new WWW(post_url);
             } // end of if
 
             this.gameObject.GetComponent<ScoreStore>().AddMe(PlayerInfoArray);

@@ -72,8 +72,7 @@ public class Avunkyselija : MonoBehaviour
             if (saaAmpua)
             {
                 saaAmpua = false;
-                int timm = PlayerPrefs.GetInt("GloveAmount") - 1;
-                PlayerPrefs.SetInt("GloveAmount", timm);
+                PlayerPrefs.SetInt("GloveAmount", PlayerPrefs.GetInt("GloveAmount") - 1);
                 PlayerPrefs.SetInt("GloveApu", 0);
                 PlayerPrefs.Save();
                 PointsScript.instance.StrategyHelpTarjous = true;

@@ -73,8 +73,7 @@ public class BreakThisWithBallTouch : MonoBehaviour
             }
             if (i == 17)
             {
-                GameObject gogg = transform.GetChild(0).gameObject;
-                Destroy(gogg);
+                Destroy(transform.GetChild(0).gameObject);
             }
             gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, .05f * i);
             for (int o = 0; o < 10; o++)
