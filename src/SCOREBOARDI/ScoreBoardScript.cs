@@ -10,7 +10,7 @@ public class ScoreBoardScript : MonoBehaviour
     public GameObject FBIndicator;
     public Image ProfilePicture;
     public GameObject sharebutton;
-    private GameObject buu;
+    private GameObject bileet;
     public void SetShareActive()
     {
         sharebutton.SetActive(true);
@@ -67,8 +67,8 @@ public class ScoreBoardScript : MonoBehaviour
             ScoreStorageSystem = GameObject.FindGameObjectWithTag("PicStorage");
 
             StartCoroutine(Aloita());
-            buu = GameObject.Find("Bileet!");
-            buu.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
+            bileet = GameObject.Find("Bileet!");
+            bileet.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
         }
         else if (!FB.IsLoggedIn)
         {
@@ -76,8 +76,8 @@ public class ScoreBoardScript : MonoBehaviour
             ScoreStorageSystem = GameObject.FindGameObjectWithTag("PicStorage");
 
             StartCoroutine(AloitaKaksi());
-            buu = GameObject.Find("Bileet!");
-            buu.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
+            bileet = GameObject.Find("Bileet!");
+            bileet.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
         }
     }
     private IEnumerator AloitaKaksi()
@@ -133,9 +133,9 @@ public class ScoreBoardScript : MonoBehaviour
             WWW url = new WWW(stringToDownload);
 
             yield return url;
-            Sprite finalm = Sprite.Create(url.texture, new Rect(0, 0, url.texture.width, url.texture.height), new Vector2(0, 0));
-            ProfilePicture.sprite = finalm;
-            ScoreStorageSystem.GetComponent<Image>().sprite = finalm;
+            Sprite picture = Sprite.Create(url.texture, new Rect(0, 0, url.texture.width, url.texture.height), new Vector2(0, 0));
+            ProfilePicture.sprite = picture;
+            ScoreStorageSystem.GetComponent<Image>().sprite = picture;
         }
         {
             int laskuri = 0;
@@ -192,14 +192,14 @@ public class ScoreBoardScript : MonoBehaviour
                 {
 
 
-                    GameObject A = Instantiate(FriendShowSpace, FriendShowSpace.transform.parent, true);
-                    A.GetComponent<FriendTaulu>().makeFriend(ScoreStore1.FriendList[i][0], ScoreStore1.FriendList[i][1], ScoreStore1.FriendList[i][SceneManager.GetActiveScene().buildIndex - 11]);
-                    A.transform.localPosition = new Vector3(positiotaulukko[positiotaulukko.Count - 1].transform.localPosition.x, positiotaulukko[positiotaulukko.Count - 1].transform.localPosition.y);
-                    A.name = "F" + (positiotaulukko.Count + 1);
-                    A.GetComponent<FriendTaulu>().profiilikuva.sprite = storestore;
-                    positiotaulukko.Add(A);
-                    RectTransform ouu = nayttoreika.GetComponent<RectTransform>();
-                    ouu.sizeDelta = new Vector2(ouu.sizeDelta.x, 170 * positiotaulukko.Count);
+                    GameObject friendRow = Instantiate(FriendShowSpace, FriendShowSpace.transform.parent, true);
+                    friendRow.GetComponent<FriendTaulu>().makeFriend(ScoreStore1.FriendList[i][0], ScoreStore1.FriendList[i][1], ScoreStore1.FriendList[i][SceneManager.GetActiveScene().buildIndex - 11]);
+                    friendRow.transform.localPosition = new Vector3(positiotaulukko[positiotaulukko.Count - 1].transform.localPosition.x, positiotaulukko[positiotaulukko.Count - 1].transform.localPosition.y);
+                    friendRow.name = "F" + (positiotaulukko.Count + 1);
+                    friendRow.GetComponent<FriendTaulu>().profiilikuva.sprite = storestore;
+                    positiotaulukko.Add(friendRow);
+                    RectTransform content = nayttoreika.GetComponent<RectTransform>();
+                    content.sizeDelta = new Vector2(content.sizeDelta.x, 170 * positiotaulukko.Count);
                 }
             }
         }
@@ -208,7 +208,7 @@ public class ScoreBoardScript : MonoBehaviour
     }
     public void BuildUpTheScoreBoardNOLOGIN()
     {
-        buu.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+        bileet.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
         Destroy(GameObject.Find("Handle"));
         if (FriendShowSpace.GetComponent<FriendTaulu>().scorete.text == "-")
         {
@@ -218,7 +218,7 @@ public class ScoreBoardScript : MonoBehaviour
 
     public void BuildUpTheScoreBoard()
     {
-        buu.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+        bileet.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
         if (!myScoreKohta.activeSelf)
         {
             myScoreKohta.SetActive(true);
@@ -232,9 +232,9 @@ public class ScoreBoardScript : MonoBehaviour
             myScoreKohta.GetComponent<FriendTaulu>().scorete.text = (GameObject.FindGameObjectWithTag("Player").GetComponent<RollBackPositions>().venypituusfloat / 100.0f).ToString("#.##");
         }
 
-        Vector3 F = positiotaulukko[0].transform.localPosition;
+        Vector3 firstPosition = positiotaulukko[0].transform.localPosition;
         positiotaulukko.Sort((x, y) => float.Parse(x.GetComponent<FriendTaulu>().scorete.text).CompareTo(float.Parse(y.GetComponent<FriendTaulu>().scorete.text)));
-        positiotaulukko[0].transform.localPosition = F;
+        positiotaulukko[0].transform.localPosition = firstPosition;
 
 
         if (positiotaulukko.Count > 0)
@@ -388,15 +388,15 @@ public class ScoreBoardScript : MonoBehaviour
                 thirdTop.GetComponent<FriendTaulu>().makeTop();
             }
 
-            GameObject apuohjelma = GameObject.Find("ShareSpamL");
-            if (thirdTop.activeSelf && sharebutton.activeSelf && apuohjelma != null && GameObject.FindGameObjectWithTag("Player").GetComponent<RollBackPositions>().venypituusfloat / 100.0f <= float.Parse(thirdTop.GetComponent<FriendTaulu>().scorete.text))
+            GameObject shareSpam = GameObject.Find("ShareSpamL");
+            if (thirdTop.activeSelf && sharebutton.activeSelf && shareSpam != null && GameObject.FindGameObjectWithTag("Player").GetComponent<RollBackPositions>().venypituusfloat / 100.0f <= float.Parse(thirdTop.GetComponent<FriendTaulu>().scorete.text))
             {
-                apuohjelma.GetComponent<Image>().sprite = Resources.Load("Sprites/tausta1", typeof(Sprite)) as Sprite;
-                apuohjelma.GetComponent<Animator>().SetTrigger("getu");
-                apuohjelma = null;
+                shareSpam.GetComponent<Image>().sprite = Resources.Load("Sprites/tausta1", typeof(Sprite)) as Sprite;
+                shareSpam.GetComponent<Animator>().SetTrigger("getu");
+                shareSpam = null;
             }
             
-            if (GameObject.Find("ShareSpamRank") && apuohjelma != null && sharebutton.activeSelf)
+            if (GameObject.Find("ShareSpamRank") && shareSpam != null && sharebutton.activeSelf)
             {
                 if (PlayerPrefs.GetInt("levelselect") == SceneManager.GetActiveScene().buildIndex - 13)
                 {

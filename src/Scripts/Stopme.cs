@@ -27,12 +27,12 @@ public class Stopme: MonoBehaviour {
 
 	}
 
-	IEnumerator NEWSPANW(GameObject oz){
+	IEnumerator NEWSPANW(GameObject ball){
 		if (bpallo == null) { 
 			GameObject.FindGameObjectWithTag ("Player").GetComponent<RollBackPositions> ().sounds.PlayFanfareSound(); 
 			bpallo = gameObject;
 			yield return new WaitForSeconds (2f);
-			bpallo = Instantiate (oz, new Vector3 (0, 0, -2), Quaternion.identity);
+			bpallo = Instantiate (ball, new Vector3 (0, 0, -2), Quaternion.identity);
 			bpallo.transform.localScale = new Vector3 (1f, 1f, 1f);
 			bpallo = null;
 

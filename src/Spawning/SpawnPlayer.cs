@@ -17,8 +17,8 @@ public class SpawnPlayer : MonoBehaviour {
 	public float playerTurnSpeed = 4.5f;
 	public float sleevesize;
 
-	GameObject pino;
-	GameObject ters;
+	GameObject glovePrefab;
+	GameObject hand;
 
 	void Start () {
 		spawnedPlayer.GetComponent<RollBackPositions>().wristband = apparels[apparelNumber];
@@ -36,58 +36,58 @@ public class SpawnPlayer : MonoBehaviour {
 			} else {
 				spawnedPlayer.GetComponent<RollBackPositions> ().trailrender.colliderEnabled = true;
 			}
-			ters = Instantiate (spawnedPlayer, transform.position, transform.rotation);
+			hand = Instantiate (spawnedPlayer, transform.position, transform.rotation);
 		}
 
 		if(PointsScript.instance.GloveHelpOn){
 			//tästä se pivotti-hanska lähtee
 			if (spawnedPlayer.name.Contains ("PivotSenior")) { 
-				pino = Resources.Load("Prefabs/PivotGloveSenior", typeof(GameObject)) as GameObject; 
+				glovePrefab = Resources.Load("Prefabs/PivotGloveSenior", typeof(GameObject)) as GameObject; 
 			} else if (spawnedPlayer.name.Contains ("PivotMidAge")) {
-				pino = Resources.Load("Prefabs/PivotGloveMidAge", typeof(GameObject)) as GameObject; 
+				glovePrefab = Resources.Load("Prefabs/PivotGloveMidAge", typeof(GameObject)) as GameObject; 
 			} else if (spawnedPlayer.name.Contains ("PivotAdult")) {
-				pino = Resources.Load("Prefabs/PivotGloveAdult", typeof(GameObject)) as GameObject; 
+				glovePrefab = Resources.Load("Prefabs/PivotGloveAdult", typeof(GameObject)) as GameObject; 
 			} else if (spawnedPlayer.name.Contains ("PivotYoungJAHTAUS")) { 
-				pino = Resources.Load("Prefabs/PivotGloveYoungJAHTAUS", typeof(GameObject)) as GameObject; 
+				glovePrefab = Resources.Load("Prefabs/PivotGloveYoungJAHTAUS", typeof(GameObject)) as GameObject; 
 			} else if (spawnedPlayer.name.Contains ("PivotTeen")) { 
-				pino = Resources.Load("Prefabs/PivotGloveTeen", typeof(GameObject)) as GameObject; 
+				glovePrefab = Resources.Load("Prefabs/PivotGloveTeen", typeof(GameObject)) as GameObject; 
 			} else if (spawnedPlayer.name.Contains ("PivotChildJAHTAUS")) {
-				pino = Resources.Load("Prefabs/PivotGloveChildJAHTAUS", typeof(GameObject)) as GameObject; 
+				glovePrefab = Resources.Load("Prefabs/PivotGloveChildJAHTAUS", typeof(GameObject)) as GameObject; 
 			} else if (spawnedPlayer.name.Contains ("PivotChild")) { 
-				pino = Resources.Load("Prefabs/PivotGloveChild", typeof(GameObject)) as GameObject; 
+				glovePrefab = Resources.Load("Prefabs/PivotGloveChild", typeof(GameObject)) as GameObject; 
 			} else if (spawnedPlayer.name.Contains ("PivotBaby")) { 
-				pino = Resources.Load("Prefabs/PivotGloveBaby", typeof(GameObject)) as GameObject; 
+				glovePrefab = Resources.Load("Prefabs/PivotGloveBaby", typeof(GameObject)) as GameObject; 
 			}
 
 			if (SceneManager.GetActiveScene ().name == "ChildBoss" || SceneManager.GetActiveScene ().name == "OldBoss" || SceneManager.GetActiveScene().name == "YoungBoss") {
-				pino.GetComponent<RollBackPositions> ().trailrender.colliderEnabled = false;
+				glovePrefab.GetComponent<RollBackPositions> ().trailrender.colliderEnabled = false;
 			} else {
-				pino.GetComponent<RollBackPositions> ().trailrender.colliderEnabled = true;
+				glovePrefab.GetComponent<RollBackPositions> ().trailrender.colliderEnabled = true;
 			}
 
-			pino.GetComponent<RollBackPositions> ().sleeve = materials [apparelNumber];
+			glovePrefab.GetComponent<RollBackPositions> ().sleeve = materials [apparelNumber];
 			if (sleevesize == 0) {
-				pino.GetComponent<RollBackPositions> ().trailrender.widthStart = spawnedPlayer.GetComponent<RollBackPositions> ().trailrender.widthStart;
+				glovePrefab.GetComponent<RollBackPositions> ().trailrender.widthStart = spawnedPlayer.GetComponent<RollBackPositions> ().trailrender.widthStart;
 			} else if(sleevesize != 0){
-				pino.GetComponent<RollBackPositions> ().trailrender.widthStart = sleevesize;
+				glovePrefab.GetComponent<RollBackPositions> ().trailrender.widthStart = sleevesize;
 			}
-			pino.GetComponent<RollBackPositions> ().sounds.age1baby2kid3adult4oldie = age1babyJNE;
-			ters = Instantiate (pino, transform.position, transform.rotation);
-			PointsScript.instance.GetComponent<BoxingGlove>().SetGloveOn(ters.GetComponent<HandCollide>());
+			glovePrefab.GetComponent<RollBackPositions> ().sounds.age1baby2kid3adult4oldie = age1babyJNE;
+			hand = Instantiate (glovePrefab, transform.position, transform.rotation);
+			PointsScript.instance.GetComponent<BoxingGlove>().SetGloveOn(hand.GetComponent<HandCollide>());
 		}
 
 
-			StartCoroutine (moveupanddown (ters));
+			StartCoroutine (moveupanddown (hand));
 	}
 
-	IEnumerator moveupanddown (GameObject ter){
+	IEnumerator moveupanddown (GameObject hand){
 		int i = 10;
 		if (PlayerPrefs.GetInt ("startanimation") == 1) {
 			yield return new WaitForSeconds(1f);
 		}
 		while (i > 0) {
 			yield return new WaitForSeconds(0.001f);
-			ter.transform.Translate (Vector3.up * 0.1f);
+			hand.transform.Translate (Vector3.up * 0.1f);
 			i = i - 1;
 		}
 	}
@@ -102,7 +102,7 @@ public class SpawnPlayer : MonoBehaviour {
 		int i = 20;
 		while (i > 0) {
 			yield return new WaitForSeconds(0.01f);
-			ters.transform.Translate (Vector3.up * -0.05f);
+			hand.transform.Translate (Vector3.up * -0.05f);
 			i = i - 1;
 		}
 		Destroy (gameObject);

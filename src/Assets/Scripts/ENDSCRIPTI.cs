@@ -9,24 +9,24 @@ public class ENDSCRIPTI : MonoBehaviour
 {
     public SpriteRenderer STRAIP;
     public float venytys; 
-    private bool palle = true; 
+    private bool firstTime = true; 
     public void endthis() {
         StartCoroutine(nyloppuu());
     }
     IEnumerator nyloppuu() {
         AudioSource cloth = GameObject.Find("Cloth").GetComponent<AudioSource>();
-        float yy = 1f;
+        float fade = 1f;
         while (true) {
             yield return new WaitForSeconds(0.08f);
             SoundScript.instance.gamemusic.volume -= 0.01f;
             cloth.volume = SoundScript.instance.gamemusic.volume - 0.005f;
             STRAIP.color = new Color(1f, 1f, 1f, STRAIP.color.a + 0.011f); 
-            yy -= 0.011f;
-            if (yy < 0.7f) {
+            fade -= 0.011f;
+            if (fade < 0.7f) {
                 GameObject.Find("Test_stage2_frames").GetComponent<PolygonCollider2D>().enabled = false;
-                if (palle) {
+                if (firstTime) {
                     Destroy(GameObject.Find("HarakanTappaja")); 
-                    palle = false; 
+                    firstTime = false; 
                     GameObject.FindGameObjectWithTag("Player").GetComponent<RollBackPositions>().laskepisteita = false;
                     PointsScript.instance.HideButScoret();
                     if (Facebook.Unity.FB.IsLoggedIn) {
@@ -34,7 +34,7 @@ public class ENDSCRIPTI : MonoBehaviour
                     }
                 }
             }       
-            if (yy < -0.2f) break;
+            if (fade < -0.2f) break;
         }
         Time.timeScale = 1f;
         PointsScript.instance.timetime = 1;

@@ -116,7 +116,7 @@ public class RollBackPositions : MonoBehaviour
     }
 	public IEnumerator vainamoinen()
 	{
-		GameObject indeed = GameObject.Find ("ScoreBoard");
+		GameObject scoreBoard = GameObject.Find ("ScoreBoard");
 
 		if (!PlayerPrefs.HasKey("startanimation"))
 		{
@@ -139,10 +139,10 @@ public class RollBackPositions : MonoBehaviour
 				
 				pagepage.GetComponent<SpriteRenderer> ().sprite = Resources.Load ("Sprites/PaperAnimation/Page/GtB_page", typeof(Sprite)) as Sprite;
 				
-				GameObject clearteksti = indeed.transform.Find ("ClearText").gameObject;
+				GameObject clearteksti = scoreBoard.transform.Find ("ClearText").gameObject;
 				
 				clearteksti.SetActive (false);
-				indeed.GetComponent<Animator>().SetTrigger("getu");
+				scoreBoard.GetComponent<Animator>().SetTrigger("getu");
 				{
 					GameObject tekstiteksti = GameObject.Find ("TextNext");
 					if (PlayerPrefs.GetInt ("Language") == 1) 
@@ -163,7 +163,7 @@ public class RollBackPositions : MonoBehaviour
 					{
 						yield return new WaitForFixedUpdate();
 					}
-					indeed.GetComponent<Animator>().SetTrigger("godo");
+					scoreBoard.GetComponent<Animator>().SetTrigger("godo");
 					handcollide.canIContinue = false;
 					yield return new WaitForSeconds (0.5f);
 					if (PlayerPrefs.GetInt ("Language") == 1) 
@@ -188,9 +188,9 @@ public class RollBackPositions : MonoBehaviour
 				clearteksti.SetActive (true);
 				if (FB.IsLoggedIn)
 				{
-				indeed.GetComponent<ScoreBoardScript> ().SetShareActive ();
+				scoreBoard.GetComponent<ScoreBoardScript> ().SetShareActive ();
 				}
-				indeed.GetComponent<Image> ().sprite = null;
+				scoreBoard.GetComponent<Image> ().sprite = null;
 				
 				Resources.UnloadUnusedAssets ();
 
@@ -200,12 +200,12 @@ public class RollBackPositions : MonoBehaviour
 				pagepage.GetComponent<Animator>().enabled = false;
 				
 				pagepage.GetComponent<SpriteRenderer> ().sprite = Resources.Load ("Sprites/PaperAnimation/Page/GtB_page", typeof(Sprite)) as Sprite;
-				indeed = GameObject.Find ("ScoreBoard");
+				scoreBoard = GameObject.Find ("ScoreBoard");
 
-				GameObject clearteksti = indeed.transform.Find ("ClearText").gameObject;
+				GameObject clearteksti = scoreBoard.transform.Find ("ClearText").gameObject;
 				
 				clearteksti.SetActive (false);
-				indeed.GetComponent<Animator>().SetTrigger("getu");
+				scoreBoard.GetComponent<Animator>().SetTrigger("getu");
 				{
 					GameObject tekstiteksti = GameObject.Find ("TextNext");
 					if (PlayerPrefs.GetInt ("Language") == 1) 
@@ -228,7 +228,7 @@ public class RollBackPositions : MonoBehaviour
 						pagepage.GetComponent<Animator>().enabled = false;
 						
 					}
-					indeed.GetComponent<Animator>().SetTrigger("godo");
+					scoreBoard.GetComponent<Animator>().SetTrigger("godo");
 					handcollide.canIContinue = false;
 					yield return new WaitForSeconds (0.5f);
 					if (PlayerPrefs.GetInt ("Language") == 1) 
@@ -257,9 +257,9 @@ public class RollBackPositions : MonoBehaviour
 				pagepage.GetComponent<Animator>().enabled = true;
 				if (FB.IsLoggedIn)
 				{
-					indeed.GetComponent<ScoreBoardScript> ().SetShareActive ();
+					scoreBoard.GetComponent<ScoreBoardScript> ().SetShareActive ();
 				}
-				indeed.GetComponent<Image> ().sprite = null;
+				scoreBoard.GetComponent<Image> ().sprite = null;
 				Resources.UnloadUnusedAssets ();
 				
 			}
@@ -313,9 +313,9 @@ public class RollBackPositions : MonoBehaviour
 		{
 			if (FB.IsLoggedIn)
 			{
-				indeed.GetComponent<ScoreBoardScript>().SetShareActive ();
+				scoreBoard.GetComponent<ScoreBoardScript>().SetShareActive ();
 			}
-			indeed.GetComponent<Image>().sprite = null;
+			scoreBoard.GetComponent<Image>().sprite = null;
 			if (handcollide.nameofscene == "Huvipuisto2")
 			{
 				Destroy(GameObject.Find("HUIPUTUSPAGE"));
@@ -443,8 +443,8 @@ public class RollBackPositions : MonoBehaviour
                     Destroy(tutti[1]);
                     if (GameObject.Find("TUTTIRITARITUTORIAALI"))
                     {
-                        GameObject naanaa = GameObject.Find("TUTTIRITARITUTORIAALI");
-                        naanaa.GetComponent<Animator>().SetTrigger("getu");
+                        GameObject tuttiritari = GameObject.Find("TUTTIRITARITUTORIAALI");
+                        tuttiritari.GetComponent<Animator>().SetTrigger("getu");
                         continuepermission = false;
 
                         yield return new WaitForSeconds(1f);
@@ -457,8 +457,8 @@ public class RollBackPositions : MonoBehaviour
                             }
                             yield return new WaitForSeconds(0);
                         }
-                        naanaa.GetComponent<Animator>().SetTrigger("godo");
-                        Destroy(naanaa, 0.5f);
+                        tuttiritari.GetComponent<Animator>().SetTrigger("godo");
+                        Destroy(tuttiritari, 0.5f);
                     }
                     
                     yield return new WaitForSeconds(0.5f);
@@ -658,10 +658,10 @@ public class RollBackPositions : MonoBehaviour
 	    Destroy(GameObject.FindGameObjectWithTag("ScriptsObject"));
         Destroy(trailrender.trail.gameObject);
         Destroy(GameObject.FindGameObjectWithTag("SaveMe"));
-        GameObject[] monttumiljoona = GameObject.FindGameObjectsWithTag("SaveMe2");
-        for (int c = 0; c < monttumiljoona.Length; c++)
+        GameObject[] destroythese = GameObject.FindGameObjectsWithTag("SaveMe2");
+        for (int c = 0; c < destroythese.Length; c++)
         {
-            Destroy(monttumiljoona[c]);
+            Destroy(destroythese[c]);
         }
         Resources.UnloadUnusedAssets();
     }

@@ -43,54 +43,54 @@ public class RankingManager : MonoBehaviour
         {
             if (FB.IsLoggedIn)
             {
-                GameObject scoca = GameObject.Find("ShareCard");
+                GameObject shareCard = GameObject.Find("ShareCard");
 
                 if (PlayerPrefs.GetInt("Language") == 1)
                 {
                     if (ScoreStore1.MyInfo[2] == "45")
                     {
-                        scoca = GameObject.Find("ShareCard100");
+                        shareCard = GameObject.Find("ShareCard100");
                     }
                     else
                     {
-                        scoca = GameObject.Find("ShareCard");
+                        shareCard = GameObject.Find("ShareCard");
                     }
                 }
                 if (PlayerPrefs.GetInt("Language") == 2)
                 {
                     if (ScoreStore1.MyInfo[2] == "45")
                     {
-                        scoca = GameObject.Find("ShareCard100K");
+                        shareCard = GameObject.Find("ShareCard100K");
                     }
                     else
                     {
-                        scoca = GameObject.Find("ShareCardK");
+                        shareCard = GameObject.Find("ShareCardK");
                     }
                 }
                 if (PlayerPrefs.GetInt("Language") == 3)
                 {
                     if (ScoreStore1.MyInfo[2] == "45")
                     {
-                        scoca = GameObject.Find("ShareCard100K2");
+                        shareCard = GameObject.Find("ShareCard100K2");
                     }
                     else
                     {
-                        scoca = GameObject.Find("ShareCardK2");
+                        shareCard = GameObject.Find("ShareCardK2");
                     }
                 }
                 if (PlayerPrefs.GetInt("Language") == 4)
                 {
                     if (ScoreStore1.MyInfo[2] == "45")
                     {
-                        scoca = GameObject.Find("ShareCard100J");
+                        shareCard = GameObject.Find("ShareCard100J");
                     }
                     else
                     {
-                        scoca = GameObject.Find("ShareCardJ");
+                        shareCard = GameObject.Find("ShareCardJ");
                     }
                 }
-                scoca.GetComponent<Animator>().SetTrigger("getu");
-                scoca.GetComponent<BuildShareCard>().Buildaa(FriendShowSpace.GetComponent<FriendLevelRanking>().scoreteksti.text, FriendShowSpace.GetComponent<FriendLevelRanking>().nametus.text, FriendShowSpace.GetComponent<FriendLevelRanking>().profpic);
+                shareCard.GetComponent<Animator>().SetTrigger("getu");
+                shareCard.GetComponent<BuildShareCard>().Buildaa(FriendShowSpace.GetComponent<FriendLevelRanking>().scoreteksti.text, FriendShowSpace.GetComponent<FriendLevelRanking>().nametus.text, FriendShowSpace.GetComponent<FriendLevelRanking>().profpic);
                 GameObject.Find("levelranktext").SetActive(false);
                 GameObject.Find("ScrollView").SetActive(false);
                 sharebut.SetActive(false);
@@ -134,14 +134,14 @@ public class RankingManager : MonoBehaviour
             {
                 for (int i = 0; i < ScoreStorageSystem.GetComponent<ScoreStore>().FriendList.Count; i++)
                 {
-                    GameObject findao = Instantiate(FriendShowSpace, FriendShowSpace.transform.parent, worldPositionStays: true);
-                    findao.GetComponent<FriendLevelRanking>().MakeScore(ScoreStore1.FriendList[i][0], ScoreStore1.FriendList[i][1], float.Parse(ScoreStore1.FriendList[i][2]));
-                    findao.transform.localPosition = new Vector3(positiotaulukko[positiotaulukko.Count - 1].transform.localPosition.x, positiotaulukko[positiotaulukko.Count - 1].transform.localPosition.y);
-                    findao.name = "F" + (positiotaulukko.Count + 1);
-                    findao.GetComponent<FriendLevelRanking>().profpic.sprite = taikakuva.sprite;
-                    positiotaulukko.Add(findao);
-                    RectTransform tat = nayttoreika.GetComponent<RectTransform>();
-                    tat.sizeDelta = new Vector2(tat.sizeDelta.x, 60 * positiotaulukko.Count + 60);
+                    GameObject friendRow = Instantiate(FriendShowSpace, FriendShowSpace.transform.parent, worldPositionStays: true);
+                    friendRow.GetComponent<FriendLevelRanking>().MakeScore(ScoreStore1.FriendList[i][0], ScoreStore1.FriendList[i][1], float.Parse(ScoreStore1.FriendList[i][2]));
+                    friendRow.transform.localPosition = new Vector3(positiotaulukko[positiotaulukko.Count - 1].transform.localPosition.x, positiotaulukko[positiotaulukko.Count - 1].transform.localPosition.y);
+                    friendRow.name = "F" + (positiotaulukko.Count + 1);
+                    friendRow.GetComponent<FriendLevelRanking>().profpic.sprite = taikakuva.sprite;
+                    positiotaulukko.Add(friendRow);
+                    RectTransform content = nayttoreika.GetComponent<RectTransform>();
+                    content.sizeDelta = new Vector2(content.sizeDelta.x, 60 * positiotaulukko.Count + 60);
                 }
             }
             positiotaulukko.Sort((x, y) => y.GetComponent<FriendLevelRanking>().scoretus.CompareTo(x.GetComponent<FriendLevelRanking>().scoretus));

@@ -74,8 +74,8 @@ public class PointsScript : MonoBehaviour
             {
                 if (SceneManager.GetActiveScene().name == "Party3")
                 {
-                    var Zero = Instantiate(osoitin, GameObject.Find("Apuri").transform.position, Quaternion.identity);
-                    Zero.transform.SetParent(nextKerattava.transform);
+                    var pointer = Instantiate(osoitin, GameObject.Find("Apuri").transform.position, Quaternion.identity);
+                    pointer.transform.SetParent(nextKerattava.transform);
                     return;
                 }
             }
@@ -84,8 +84,8 @@ public class PointsScript : MonoBehaviour
             {
                 if (SceneManager.GetActiveScene().name == "Holidays3")
                 {
-                    var Zero = Instantiate(osoitin, GameObject.Find("Apuri").transform.position, Quaternion.identity);
-                    Zero.transform.SetParent(nextKerattava.transform);
+                    var pointer = Instantiate(osoitin, GameObject.Find("Apuri").transform.position, Quaternion.identity);
+                    pointer.transform.SetParent(nextKerattava.transform);
                     return;
                 }
             }
@@ -94,8 +94,8 @@ public class PointsScript : MonoBehaviour
 			{
 				if (SceneManager.GetActiveScene().name == "Eldercare1")
 				{
-					var Zero = Instantiate(osoitin, GameObject.Find("Apuri").transform.position, Quaternion.identity);
-					Zero.transform.SetParent(nextKerattava.transform);
+					var pointer = Instantiate(osoitin, GameObject.Find("Apuri").transform.position, Quaternion.identity);
+					pointer.transform.SetParent(nextKerattava.transform);
 					return;
 				}
 			}
@@ -104,8 +104,8 @@ public class PointsScript : MonoBehaviour
 			{
 				if (SceneManager.GetActiveScene().name == "Work2")
 				{
-					var Zero = Instantiate(osoitin, GameObject.Find("VetoKahva").transform.position, Quaternion.identity);
-					Zero.transform.SetParent(nextKerattava.transform);
+					var pointer = Instantiate(osoitin, GameObject.Find("VetoKahva").transform.position, Quaternion.identity);
+					pointer.transform.SetParent(nextKerattava.transform);
 					return;
 				}
 			}
@@ -114,8 +114,8 @@ public class PointsScript : MonoBehaviour
 			{
 				if (SceneManager.GetActiveScene().name == "Holidays3")
 				{
-					var Zero = Instantiate(osoitin, GameObject.Find("VetoKahva").transform.position, Quaternion.identity);
-					Zero.transform.SetParent(nextKerattava.transform);
+					var pointer = Instantiate(osoitin, GameObject.Find("VetoKahva").transform.position, Quaternion.identity);
+					pointer.transform.SetParent(nextKerattava.transform);
 					return;
 				}
 			}
@@ -124,8 +124,8 @@ public class PointsScript : MonoBehaviour
 			{
 				if (SceneManager.GetActiveScene().name == "Holidays3")
 				{
-					var Zero = Instantiate(osoitin, GameObject.Find("VetoKahva2").transform.position, Quaternion.identity);
-					Zero.transform.SetParent(nextKerattava.transform);
+					var pointer = Instantiate(osoitin, GameObject.Find("VetoKahva2").transform.position, Quaternion.identity);
+					pointer.transform.SetParent(nextKerattava.transform);
 					return;
 				}
 			}
@@ -135,8 +135,8 @@ public class PointsScript : MonoBehaviour
 				if (( SceneManager.GetActiveScene().name == "Work2"))
 				{
 
-					var Zero = Instantiate(osoitin, GameObject.Find("Handle").transform.position, Quaternion.identity);
-					Zero.transform.SetParent(nextKerattava.transform);
+					var pointer = Instantiate(osoitin, GameObject.Find("Handle").transform.position, Quaternion.identity);
+					pointer.transform.SetParent(nextKerattava.transform);
 					return;
 
 				}
@@ -145,21 +145,21 @@ public class PointsScript : MonoBehaviour
 
 			if (!nextKerattava.GetComponentInChildren<CollectScript>())
             {
-                var Zero = Instantiate(osoitin, nextKerattava.transform.position, Quaternion.identity);
+                var pointer = Instantiate(osoitin, nextKerattava.transform.position, Quaternion.identity);
                
-                Zero.transform.SetParent(nextKerattava.transform);
+                pointer.transform.SetParent(nextKerattava.transform);
 
             }
 
             else if (nextKerattava.GetComponentInChildren<CollectScript>() && nextKerattava.name == "RopeThing")
             {
-                var Zero = Instantiate(osoitin, nextKerattava.transform.position, Quaternion.identity);
-                Zero.transform.SetParent(nextKerattava.transform);
+                var pointer = Instantiate(osoitin, nextKerattava.transform.position, Quaternion.identity);
+                pointer.transform.SetParent(nextKerattava.transform);
             }
             else
             {
-                var Zero = Instantiate(osoitin, nextKerattava.transform.GetChild(0).position, Quaternion.identity);
-                Zero.transform.SetParent(nextKerattava.transform.GetChild(0).transform);
+                var pointer = Instantiate(osoitin, nextKerattava.transform.GetChild(0).position, Quaternion.identity);
+                pointer.transform.SetParent(nextKerattava.transform.GetChild(0).transform);
             }
 
         }
@@ -260,7 +260,7 @@ public class PointsScript : MonoBehaviour
         {
 
  
-            GameObject[] Wall = new GameObject[numeroitavat.Length];
+            GameObject[] numbers = new GameObject[numeroitavat.Length];
             for (int i = 0; i < numeroitavat.Length; i++)
             {
                 if (!numeroitavat[i].GetComponent<OrderNumberSkripti>())
@@ -381,7 +381,7 @@ public class PointsScript : MonoBehaviour
                     numeroitavat[i].GetComponent<OrderNumberSkripti>().monestikoMax = numeroitavat[i].GetComponent<OrderNumSohittu>().maximisohimiset;
 
                     var Lukutoinen = numeroitavat[i].transform.Find("tekstixyz").gameObject;
-                    var Mies = Instantiate(numero, Lukutoinen.transform.position, Quaternion.identity);
+                    var comma = Instantiate(numero, Lukutoinen.transform.position, Quaternion.identity);
 
                     Numeromies.transform.position = new Vector2(Numeromies.transform.position.x + 0.3f, Numeromies.transform.position.y);
                     Lukutoinen.transform.position = new Vector2(Lukutoinen.transform.position.x - 0.25f, Lukutoinen.transform.position.y);
@@ -389,14 +389,14 @@ public class PointsScript : MonoBehaviour
                     Numeromies.name = "XXX1";
                     Lukutoinen.name = "XXX0";
 
-                    Mies.transform.parent = Lukutoinen.transform;
-                    Mies.GetComponent<SpriteRenderer>().sprite = Resources.Load("Sprites/HelpNumbers/pilkku", typeof(Sprite)) as Sprite;
+                    comma.transform.parent = Lukutoinen.transform;
+                    comma.GetComponent<SpriteRenderer>().sprite = Resources.Load("Sprites/HelpNumbers/pilkku", typeof(Sprite)) as Sprite;
                 }
                 else if (numeroitavat[i].GetComponent<OrderNumSohittu>() && numeroitavat[i].GetComponent<OrderNumSohittu>().maximisohimiset == 2)
                 {
                     var Lukutoinen = numeroitavat[i].transform.Find("XXX0").gameObject;
                     var Lukutoinen2 = numeroitavat[i].transform.Find("XXX1").gameObject;
-                    var Mies = Instantiate(numero, Numeromies.transform.position, Quaternion.identity);
+                    var comma = Instantiate(numero, Numeromies.transform.position, Quaternion.identity);
 
                     Lukutoinen.transform.position = new Vector3(Lukutoinen.transform.position.x - 0.25f, Lukutoinen.transform.position.y, Lukutoinen.transform.position.z);
                     Lukutoinen2.transform.position = new Vector3(Lukutoinen2.transform.position.x - 0.25f, Lukutoinen2.transform.position.y, Lukutoinen2.transform.position.z);
@@ -405,22 +405,22 @@ public class PointsScript : MonoBehaviour
                     numeroitavat[i].GetComponent<OrderNumSohittu>().maximisohimiset++;
                     numeroitavat[i].GetComponent<OrderNumberSkripti>().monestikoMax = numeroitavat[i].GetComponent<OrderNumSohittu>().maximisohimiset;
 
-                    Mies.transform.position = new Vector3(numeroitavat[i].transform.position.x + 0.25f,numeroitavat[i].transform.position.y,numeroitavat[i].transform.position.z);
-                    Mies.transform.parent = numeroitavat[i].transform;
-                    Mies.tag = "Apunumero";
-                    Mies.GetComponent<SpriteRenderer>().sprite = Resources.Load("Sprites/HelpNumbers/pilkku", typeof(Sprite)) as Sprite;
+                    comma.transform.position = new Vector3(numeroitavat[i].transform.position.x + 0.25f,numeroitavat[i].transform.position.y,numeroitavat[i].transform.position.z);
+                    comma.transform.parent = numeroitavat[i].transform;
+                    comma.tag = "Apunumero";
+                    comma.GetComponent<SpriteRenderer>().sprite = Resources.Load("Sprites/HelpNumbers/pilkku", typeof(Sprite)) as Sprite;
                 }
 
 
-                Wall[i] = Numeromies;
+                numbers[i] = Numeromies;
 
             }
 
             nextKerattava = numeroitavat[0];
 
-            for (int j = 0; j < Wall.Length; j++)
+            for (int j = 0; j < numbers.Length; j++)
             {
-                StartCoroutine(numeronakyviin(Wall[j]));
+                StartCoroutine(numeronakyviin(numbers[j]));
 
             }
 

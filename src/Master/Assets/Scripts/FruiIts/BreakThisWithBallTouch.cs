@@ -51,23 +51,23 @@ public class BreakThisWithBallTouch : MonoBehaviour
         {
             if (i % 2 == 0)
             {
-                bool done = true;
-                while (done)
+                bool searching = true;
+                while (searching)
                 {
-                    int jotain = Random.Range(0, flames.Length);
-                    if (flames[jotain].activeSelf == false)
+                    int index = Random.Range(0, flames.Length);
+                    if (flames[index].activeSelf == false)
                     {
-                        flames[jotain].transform.localPosition = Random.insideUnitCircle * .235f;
+                        flames[index].transform.localPosition = Random.insideUnitCircle * .235f;
                         float scale = Random.Range(1, 1.4f);
-                        flames[jotain].transform.localScale = new Vector3(scale, scale, 0);
-                        int klonkku = Random.Range(1, 3);
-                        flames[jotain].SetActive(true);
-                        flames[jotain].GetComponent<Animator>().SetInteger("Flame", klonkku);
-                        done = false;
+                        flames[index].transform.localScale = new Vector3(scale, scale, 0);
+                        int flameType = Random.Range(1, 3);
+                        flames[index].SetActive(true);
+                        flames[index].GetComponent<Animator>().SetInteger("Flame", flameType);
+                        searching = false;
                     }
                     else
                     {
-                        jotain = Random.Range(0, flames.Length);
+                        index = Random.Range(0, flames.Length);
                     }
                 }
             }
