@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 13, 14 and 18.
+// Music across scenes, the level select pages and the review and nickname dialogs.
 public class BuildTests : EngineTest
 {
     static void MusicScene(string name, int index, string tune, string ambient = null)

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 9, 10 and 12: strategy help, glove help and gloves, comic pages.
+// Strategy help, glove help and gloves, comic pages.
 public class HelpTests : EngineTest
 {
     static GameObject Thing(string name, float x) 

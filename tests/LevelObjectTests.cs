@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Job 11: the level objects, driven by the trigger and collision messages that the physics engine would send.
+// The level objects, driven by the trigger and collision messages that the physics engine would send.
 public class LevelObjectTests : EngineTest
 {
     static void LevelLoaded()

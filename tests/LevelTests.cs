@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 7, through the example's final level.
+// Starting, steering, grabbing, points, losing, pausing and finishing a level, through the example's final level.
 public class LevelTests : EngineTest
 {
     static readonly Vector3 start = new Vector3(0, -3, 0);

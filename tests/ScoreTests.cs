@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 8, 15 and 16: the level scoreboard, online player scores and the ranking page.
+// The level scoreboard, online player scores and the ranking page.
 public class ScoreTests : EngineTest
 {
     static Color Gold => new Color32(241, 216, 53, 255);

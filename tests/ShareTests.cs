@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 17: sharing on Facebook, and the screenshot popup.
+// Sharing on Facebook, and the screenshot popup.
 public class ShareTests : EngineTest
 {
     static ShareFBScript LevelWithScreenshotTaken()
