@@ -152,7 +152,7 @@ public class LevelTests : EngineTest
         Assert.Equal(stretch, GameObject.Find("F1").GetComponent<FriendTaulu>().scorete.text);
         Assert.Equal(1f, GameObject.Find("Bileet!").GetComponent<Image>().color.a);
         PointsScript.instance.NextSceneGo();
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 59, 5f));
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().buildIndex == OldBossScene.BuildIndex + 1, 5f));
     }
 
     [Fact]
