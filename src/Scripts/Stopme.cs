@@ -19,7 +19,7 @@ public class Stopme: MonoBehaviour {
 		if (gameObject.tag == "Scenery" && other.gameObject.tag == "Ballero") {
 			other.gameObject.GetComponent<Rigidbody> ().velocity = Vector3.zero;
 			other.gameObject.GetComponent<Animator> ().SetTrigger ("Kekkuulio");
-			StartCoroutine (NEWSPANW(other.gameObject));
+			StartCoroutine (NEWSPAWN(other.gameObject));
 			Destroy (other.gameObject, 2.5f);
 		} else if (other.gameObject.tag == "Ballero") {
 			other.gameObject.GetComponent<AudioSource> ().Play ();
@@ -27,7 +27,7 @@ public class Stopme: MonoBehaviour {
 
 	}
 
-	IEnumerator NEWSPANW(GameObject ball){
+	IEnumerator NEWSPAWN(GameObject ball){
 		if (bpallo == null) { 
 			GameObject.FindGameObjectWithTag ("Player").GetComponent<RollBackPositions> ().sounds.PlayFanfareSound(); 
 			bpallo = gameObject;

@@ -95,7 +95,7 @@ public class RankingManager : MonoBehaviour
                 GameObject.Find("ScrollView").SetActive(false);
                 sharebut.SetActive(false);
                 menubut.SetActive(false);
-                StartCoroutine(Muumuu());
+                StartCoroutine(ShowShareTextSoon());
                 taustakuva.SetActive(false);
                 ScoreStore1.GetComponent<ShareFBScript>().ShareRank(FriendShowSpace.GetComponent<FriendLevelRanking>().scoreteksti.text);
             }
@@ -113,7 +113,7 @@ public class RankingManager : MonoBehaviour
     }
 
    
-    IEnumerator Muumuu()
+    IEnumerator ShowShareTextSoon()
     {
         yield return new WaitForSeconds(0.75f);
         sharetext.SetActive(true);

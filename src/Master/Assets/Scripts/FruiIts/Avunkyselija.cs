@@ -43,9 +43,9 @@ public class Avunkyselija : MonoBehaviour
         b2.gameObject.SetActive(true);
         b3.gameObject.SetActive(true);
         gameObject.GetComponent<AudioSource>().volume = 0;
-        StartCoroutine(jeejeejee());
+        StartCoroutine(unmuteAndAllow());
     }
-    IEnumerator jeejeejee()
+    IEnumerator unmuteAndAllow()
     {
         yield return new WaitForSeconds(.85f);
         gameObject.GetComponent<AudioSource>().volume = 1;
